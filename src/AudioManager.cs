@@ -19,7 +19,7 @@ public class AudioManager : MonoBehaviour
         dictionary = new Dictionary<string, List<AudioClip>>();
 		foreach (AudioClip clip in sounds)
 		{
-			Regex regex = new Regex(@"\_\d+$");
+			Regex regex = new Regex(@"_\d+$");
 			Match match = regex.Match(clip.name);
 			if (match.Success)
 			{

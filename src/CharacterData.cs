@@ -1,0 +1,6 @@
+/// <summary>
+/// Plain save class: SharpSerializer rebuilds it with the parameterless constructor.
+/// </summary>
+public class CharacterData
+{
+}

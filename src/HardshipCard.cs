@@ -1,0 +1,9 @@
+public class HardshipCard : Card
+{
+    public Hardship hardship;
+
+    public void Init(Hardship item)
+    {
+        hardship = item;
+    }
+}

@@ -1,0 +1,9 @@
+public class SearchCard : Card
+{
+    public Search search;
+
+    public void Init(Search item)
+    {
+        search = item;
+    }
+}

@@ -1,0 +1,9 @@
+public class ThreatCard : Card
+{
+    public Threat threat;
+
+    public void Init(Threat item)
+    {
+        threat = item;
+    }
+}
