@@ -68,8 +68,8 @@ public class HQ : MonoBehaviour
     {
         location = l;
         transform.position = l.transform.position;
-        // GameProgress is set up or loaded after the HQ, so the model follows its level a frame
-        // later.
+        // GameProgress is set up or loaded right after the HQ, so the model follows its level once
+        // that is done.
         Invoke("UpdateModels", 0f);
     }
 }
