@@ -37,10 +37,16 @@ public class AudioManager : MonoBehaviour
 			}
 			else
 			{
-				List<AudioClip> clips = new List<AudioClip>();
-				clips.Add(clip);
-				// A clip without a suffix whose name is already a key makes Add throw.
-				dictionary.Add(clip.name, clips);
+				if (dictionary.ContainsKey(clip.name))
+				{
+					dictionary[clip.name].Add(clip);
+				}
+				else
+				{
+					List<AudioClip> clips = new List<AudioClip>();
+					clips.Add(clip);
+					dictionary.Add(clip.name, clips);
+				}
 			}
 		}
 	}

@@ -19,7 +19,7 @@ public class SaveManager : MonoBehaviour {
 		{
 			Save(true);
 		}
-		if (Input.GetKeyDown(KeyCode.F9))
+		if (Input.GetKeyDown(KeyCode.F9) && File.Exists("manualSave.xml"))
 		{
 			// The old map is torn down first, otherwise the loaded locations would be added beside
 			// the existing ones and duplicate the map.

@@ -47,6 +47,15 @@ public class SaveTests : SceneTest
     }
 
     [Fact]
+    public void QuickLoadWithoutAQuickSaveKeepsTheMap()
+    {
+        string before = MapScreen(scene);
+        PlayerLoop.Press(KeyCode.F9);
+        PlayerLoop.RunUntilIdle();
+        Assert.Equal(before, MapScreen(scene));
+    }
+
+    [Fact]
     public void LoadInfoIsNullWithoutASave()
     {
         Assert.Null(scene.saveManager.LoadInfo());
