@@ -22,19 +22,19 @@ public class ColorManager : MonoBehaviour
 	public Color combatDie;
 	public Color foodDie;
 
-	public Color qlorBlindproduction;
-	public Color qlorBlindlife;
-	public Color qlorBlindlearning;
-	public Color qlorBlindcombat;
-	public Color qlorBlindfood;
-	public Color qlorBlindinjury;
-	public Color qlorBlinddefaultColor;
-	public Color qlorBlindproductionDie;
-	public Color qlorBlindlifeDie;
-	public Color qlorBlindlearningDie;
-	public Color qlorBlindcombatDie;
-	public Color qlorBlindfoodDie;
-	bool enabled;
+	public Color colorBlindProduction;
+	public Color colorBlindLife;
+	public Color colorBlindLearning;
+	public Color colorBlindCombat;
+	public Color colorBlindFood;
+	public Color colorBlindInjury;
+	public Color colorBlindDefaultColor;
+	public Color colorBlindProductionDie;
+	public Color colorBlindLifeDie;
+	public Color colorBlindLearningDie;
+	public Color colorBlindCombatDie;
+	public Color colorBlindFoodDie;
+	bool colorBlindEnabled;
 
 	public Dictionary<string, Color> colors;
 
@@ -44,18 +44,18 @@ public class ColorManager : MonoBehaviour
 		colors = new Dictionary<string, Color>();
 		// The stored preference is read once here. Later changes only take effect through
 		// ColourBlindMode.
-		enabled = PlayerPrefs.GetInt("colourblind") == 1;
-		colors.Add("Production", enabled ? qlorBlindproduction : production);
-		colors.Add("Life", enabled ? qlorBlindlife : life);
-		colors.Add("Learning", enabled ? qlorBlindlearning : learning);
-		colors.Add("Combat", enabled ? qlorBlindcombat : combat);
-		colors.Add("Food", enabled ? qlorBlindfood : food);
-		colors.Add("Injury", enabled ? qlorBlindinjury : injury);
-		colors.Add("ProductionDie", enabled ? qlorBlindproductionDie : productionDie);
-		colors.Add("LifeDie", enabled ? qlorBlindlifeDie : lifeDie);
-		colors.Add("LearningDie", enabled ? qlorBlindlearningDie : learningDie);
-		colors.Add("CombatDie", enabled ? qlorBlindcombatDie : combatDie);
-		colors.Add("FoodDie", enabled ? qlorBlindfoodDie : foodDie);
+		colorBlindEnabled = PlayerPrefs.GetInt("colourblind") == 1;
+		colors.Add("Production", colorBlindEnabled ? colorBlindProduction : production);
+		colors.Add("Life", colorBlindEnabled ? colorBlindLife : life);
+		colors.Add("Learning", colorBlindEnabled ? colorBlindLearning : learning);
+		colors.Add("Combat", colorBlindEnabled ? colorBlindCombat : combat);
+		colors.Add("Food", colorBlindEnabled ? colorBlindFood : food);
+		colors.Add("Injury", colorBlindEnabled ? colorBlindInjury : injury);
+		colors.Add("ProductionDie", colorBlindEnabled ? colorBlindProductionDie : productionDie);
+		colors.Add("LifeDie", colorBlindEnabled ? colorBlindLifeDie : lifeDie);
+		colors.Add("LearningDie", colorBlindEnabled ? colorBlindLearningDie : learningDie);
+		colors.Add("CombatDie", colorBlindEnabled ? colorBlindCombatDie : combatDie);
+		colors.Add("FoodDie", colorBlindEnabled ? colorBlindFoodDie : foodDie);
 	}
 
 	public static Color GetColor(string type)
@@ -84,16 +84,16 @@ public class ColorManager : MonoBehaviour
 		// it first avoids duplicate-key throws from Add.
 		instance = this;
 		colors.Clear();
-		colors.Add("Production", enabled ? qlorBlindproduction : production);
-		colors.Add("Life", enabled ? qlorBlindlife : life);
-		colors.Add("Learning", enabled ? qlorBlindlearning : learning);
-		colors.Add("Combat", enabled ? qlorBlindcombat : combat);
-		colors.Add("Food", enabled ? qlorBlindfood : food);
-		colors.Add("Injury", enabled ? qlorBlindinjury : injury);
-		colors.Add("ProductionDie", enabled ? qlorBlindproductionDie : productionDie);
-		colors.Add("LifeDie", enabled ? qlorBlindlifeDie : lifeDie);
-		colors.Add("LearningDie", enabled ? qlorBlindlearningDie : learningDie);
-		colors.Add("CombatDie", enabled ? qlorBlindcombatDie : combatDie);
-		colors.Add("FoodDie", enabled ? qlorBlindfoodDie : foodDie);
+		colors.Add("Production", enabled ? colorBlindProduction : production);
+		colors.Add("Life", enabled ? colorBlindLife : life);
+		colors.Add("Learning", enabled ? colorBlindLearning : learning);
+		colors.Add("Combat", enabled ? colorBlindCombat : combat);
+		colors.Add("Food", enabled ? colorBlindFood : food);
+		colors.Add("Injury", enabled ? colorBlindInjury : injury);
+		colors.Add("ProductionDie", enabled ? colorBlindProductionDie : productionDie);
+		colors.Add("LifeDie", enabled ? colorBlindLifeDie : lifeDie);
+		colors.Add("LearningDie", enabled ? colorBlindLearningDie : learningDie);
+		colors.Add("CombatDie", enabled ? colorBlindCombatDie : combatDie);
+		colors.Add("FoodDie", enabled ? colorBlindFoodDie : foodDie);
 	}
 }

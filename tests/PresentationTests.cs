@@ -48,13 +48,13 @@ public class PresentationTests : SceneTest
         Assert.Equal(c.defaultColor, ColorManager.GetColor("Nothing"));
         Assert.Equal(c.defaultColor, ColorManager.GetColor(null));
         c.ColourBlindMode(true);
-        Assert.Equal(c.qlorBlindproduction, ColorManager.GetColor("Production"));
+        Assert.Equal(c.colorBlindProduction, ColorManager.GetColor("Production"));
         c.ColourBlindMode(false);
         Assert.Equal(c.production, ColorManager.GetColor("Production"));
 
         PlayerPrefs.SetInt("colourblind", 1);
         scene = GameScene.Build(false);
-        Assert.Equal(scene.colorManager.qlorBlindlifeDie, ColorManager.GetColor("LifeDie"));
+        Assert.Equal(scene.colorManager.colorBlindLifeDie, ColorManager.GetColor("LifeDie"));
     }
 
     [Fact]
