@@ -144,11 +144,9 @@ public class LocationInspector : MonoBehaviour
             SearchCard card = Card.InstantiateCard(searchPrefab, Vector3.zero, cardParent) as SearchCard;
             card.Init(i);
 			card.transform.position = cardSpawnBottom.position;
-            Vector3 startPos = cardSpawnBottom.localPosition;
             // Search cards fill one row across columns: the third search card (index 2) goes to x
             // = -675 + 540 = -135.
             Vector3 endPos = new Vector3(xOffset + (xSpacing * index), yOffset + (deckIndex * -ySpacing), 0);
-            Vector3 direction = (endPos - startPos).normalized;
 			// The delay grows with column and row, so cards fly in one after another. Column 2,
 			// row 1 waits 0.15 s.
 			card.transform.DOLocalMovePunch(endPos, cardTweenTime, index * cardTweenDelay + (cardTweenDelay * deckIndex));
@@ -162,9 +160,7 @@ public class LocationInspector : MonoBehaviour
             ThreatCard card = Card.InstantiateCard(threatPrefab, Vector3.zero, cardParent) as ThreatCard;
             card.Init(t);
 			card.transform.position = cardSpawnBottom.position;
-            Vector3 startPos = cardSpawnBottom.localPosition;
             Vector3 endPos = new Vector3(xOffset + (xSpacing * index), yOffset + (deckIndex * -ySpacing), 0);
-            Vector3 direction = (endPos - startPos).normalized;
 			card.transform.DOLocalMovePunch(endPos, cardTweenTime, index * cardTweenDelay + (cardTweenDelay * deckIndex));
             deckIndex++;
         }
@@ -177,9 +173,7 @@ public class LocationInspector : MonoBehaviour
             ObjectiveCard card = Card.InstantiateCard(objectivePrefab, Vector3.zero, cardParent) as ObjectiveCard;
             card.Init(j);
             card.transform.position = cardSpawnBottom.position;
-            Vector3 startPos = cardSpawnBottom.localPosition;
             Vector3 endPos = new Vector3(xOffset + (xSpacing * index), yOffset + (deckIndex * -ySpacing), 0);
-            Vector3 direction = (endPos - startPos).normalized;
             card.transform.DOLocalMovePunch(endPos, cardTweenTime, index * cardTweenDelay + (cardTweenDelay * deckIndex));
             deckIndex++;
         }
@@ -190,9 +184,7 @@ public class LocationInspector : MonoBehaviour
             CrisisCard card = Card.InstantiateCard(crisisPrefab, Vector3.zero, cardParent) as CrisisCard;
             card.Init(mc);
             card.transform.position = cardSpawnBottom.position;
-            Vector3 startPos = cardSpawnBottom.localPosition;
             Vector3 endPos = new Vector3(xOffset + (xSpacing * index), yOffset + (deckIndex * -ySpacing), 0);
-            Vector3 direction = (endPos - startPos).normalized;
             card.transform.DOLocalMovePunch(endPos, cardTweenTime, index * cardTweenDelay + (cardTweenDelay * deckIndex));
             deckIndex++;
         }
@@ -203,9 +195,7 @@ public class LocationInspector : MonoBehaviour
             HardshipCard card = Card.InstantiateCard(hardshipPrefab, Vector3.zero, cardParent) as HardshipCard;
             card.Init(mc);
             card.transform.position = cardSpawnBottom.position;
-            Vector3 startPos = cardSpawnBottom.localPosition;
             Vector3 endPos = new Vector3(xOffset + (xSpacing * index), yOffset + (deckIndex * -ySpacing), 0);
-            Vector3 direction = (endPos - startPos).normalized;
             card.transform.DOLocalMovePunch(endPos, cardTweenTime, index * cardTweenDelay + (cardTweenDelay * deckIndex));
             deckIndex++;
         }

@@ -100,8 +100,6 @@ public class MarkerMovement : MonoBehaviour
 
         loc.locationMarker.SetActive(true);
 
-        loc.locationMarker.SetActive(true);
-
         //Enable current location and all neighboring locations location markers
         foreach (Location l in loc.GetNeighbors())
         {

@@ -98,7 +98,7 @@ public class Region : MonoBehaviour
               rY = Random.Range(-randMax, randMax);
 
         // Shifted by -0.5 on z; connection lines are shifted by +2.
-        GameObject l = Instantiate(locationPrefab, new Vector3(ls.transform.position.x + rX, ls.transform.position.y + rY, ls.transform.position.z - 0.5f), Quaternion.identity) as GameObject;
+        GameObject l = Instantiate(locationPrefab, new Vector3(ls.transform.position.x + rX, ls.transform.position.y + rY, ls.transform.position.z - 0.5f), Quaternion.identity);
         l.transform.SetParent(this.transform);
         l.transform.name = this.transform.name + " " + type;
         

@@ -113,7 +113,7 @@ public class SaveManager : MonoBehaviour {
 
 		foreach(SaveLocation location in data.locations)
 		{
-			GameObject l = Instantiate(locationPrefab, location.position.vector3, Quaternion.identity) as GameObject;
+			GameObject l = Instantiate(locationPrefab, location.position.vector3, Quaternion.identity);
 			l.name = "Location " + location.saveID + " - " + location.locationText;
 			Location thisLoc = l.GetComponent<Location>();
 			
