@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using System.Linq;
 
 /// <summary>
 /// Builds the map on a new game or hands off to the save loader; regenerates until every location
@@ -112,11 +111,10 @@ public class MapGenerator : MonoBehaviour
             // included.
             Location[] locationList = FindObjectsOfType(typeof(Location)) as Location[];
             locations.Clear();
-            locations.AddRange(locationList.ToList());
-            var locationsList = locations;
+            locations.AddRange(locationList);
 
             //pick starting position
-            List<Location> potential = locationsList.FindAll(l => l.locationText == "Apartment").ToList();
+            List<Location> potential = locations.FindAll(l => l.locationText == "Apartment");
             // Overrides any start set by a spawn marked startingPosition; if no "Apartment"
             // exists, the start comes from an empty list.
             Region.startingLocation = potential.SelectRandom();
@@ -173,7 +171,6 @@ public class MapGenerator : MonoBehaviour
         toCheck.AddRange(startingLocation.GetNeighbors());
         done.Add(startingLocation);
 
-        int count = 0;
         while (toCheck.Count > 0)
         {
             var neighbors = new List<Location>();            
@@ -188,8 +185,6 @@ public class MapGenerator : MonoBehaviour
             done.Add(l);
             toCheck.RemoveAt(0);
             toCheck.AddRange(re);
-
-            count++;            
         }
 
         Location[] locationList = FindObjectsOfType(typeof(Location)) as Location[];
@@ -265,7 +260,7 @@ public class MapGenerator : MonoBehaviour
                 if (lineExists)
                     continue;                
 
-                GameObject line = Instantiate(linePrefab, l.transform.position, Quaternion.identity) as GameObject;
+                GameObject line = Instantiate(linePrefab, l.transform.position, Quaternion.identity);
                 line.transform.name = "ConnectionLine: " + l.name + " -> " + n.name;
                 LineRenderer lineRenderer = line.GetComponent<LineRenderer>();
 
@@ -312,7 +307,7 @@ public class MapGenerator : MonoBehaviour
             }
             else
             {
-                var pf = new List<Location>();
+                var candidates = new List<Location>();
                 foreach (Location l in locations)
                 {
                     if (l == start)
@@ -323,7 +318,7 @@ public class MapGenerator : MonoBehaviour
                     {
                         if (p.GetPathMoveCount() == moves)
                         {
-                            pf.Add(l);
+                            candidates.Add(l);
                         }
                     }
                     else
@@ -331,8 +326,8 @@ public class MapGenerator : MonoBehaviour
                         Debug.LogError("GetRandomLocation: Path not found!");
                     }
                 }
-                if (pf.Count > 0)
-                    return pf.SelectRandom();
+                if (candidates.Count > 0)
+                    return candidates.SelectRandom();
                 else
                 {
                     Debug.LogError("GetRandomLocation: No valid locations found!");

@@ -18,8 +18,8 @@ public class MapTexture : MonoBehaviour
     /// </summary>
     public static void ChangeMapTexture (int i)
     {
-        MeshRenderer mat = instance.GetComponent<MeshRenderer>();
-        mat.material.mainTexture = instance.textureList[i];
+        MeshRenderer meshRenderer = instance.GetComponent<MeshRenderer>();
+        meshRenderer.material.mainTexture = instance.textureList[i];
     }
     
 }

@@ -123,8 +123,8 @@ public class Modifier
         SimpleJSON.JSONNode output = RandomJSON.RandomNode(node["Output"]);
 
         // "Amount" is how many outputs to roll, read from "Types1" to "TypesN".
-        int _Amount = output["Amount"].AsInt;
-        for (int i = 1; i <= _Amount; i++)
+        int amount = output["Amount"].AsInt;
+        for (int i = 1; i <= amount; i++)
         {
             string n = "Types" + i.ToString();
             Randomizer<string> r = new Randomizer<string>();
@@ -135,22 +135,19 @@ public class Modifier
             outputs.Add(r.Result());
         }
 
-        int isize = _Amount;        
-        {            
-            // The input set must match the output count: Amount 2 reads "Input2" and yields two
-            // inputs.
-            SimpleJSON.JSONNode node2 = RandomJSON.RandomNode(node["Input" + isize.ToString()]);            
-            for (int i = 1; i <= isize; i++)
-            {
-                string n = "Types" + i.ToString();
-                Randomizer<string> r = new Randomizer<string>();
-                r.Add("Combat", node2[n]["Combat"].AsInt);
-                r.Add("Production", node2[n]["Production"].AsInt);
-                r.Add("Life", node2[n]["Life"].AsInt);
-                r.Add("Learning", node2[n]["Learning"].AsInt);
-                inputs.Add(r.Result());
-                inputUse.Add(node2["Use"].Value);
-            }
+        // The input set must match the output count: Amount 2 reads "Input2" and yields two
+        // inputs.
+        SimpleJSON.JSONNode node2 = RandomJSON.RandomNode(node["Input" + amount.ToString()]);            
+        for (int i = 1; i <= amount; i++)
+        {
+            string n = "Types" + i.ToString();
+            Randomizer<string> r = new Randomizer<string>();
+            r.Add("Combat", node2[n]["Combat"].AsInt);
+            r.Add("Production", node2[n]["Production"].AsInt);
+            r.Add("Life", node2[n]["Life"].AsInt);
+            r.Add("Learning", node2[n]["Learning"].AsInt);
+            inputs.Add(r.Result());
+            inputUse.Add(node2["Use"].Value);
         }
 
         // Weights 2:4:2, so one output gives countdown 1/2/3 with odds 25/50/25%; more outputs
